@@ -1,0 +1,162 @@
+// Plays the game as the stand-in player does: loads scene 0, sends frames, reads what the screen shows.
+using System;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+//The stand-in's scene is static: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class CombinerTests
+{
+    static string[] tiles = { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4", "C1", "C2", "C3", "C4", "D1", "D2", "D3", "D4" };
+
+    static string Text(string name)
+    {
+        return GameObject.Find(name).GetComponent<TMP_Text>().text;
+    }
+
+    static bool GameOver()
+    {
+        return GameObject.Find("gameovertext").GetComponent<Canvas>().enabled;
+    }
+
+    static Combiner.buttonclass Tile(string name)
+    {
+        Combiner combiner = GameObject.Find("Combiner").GetComponent<Combiner>();
+        return (Combiner.buttonclass)typeof(Combiner).GetField(name.ToLower()).GetValue(combiner);
+    }
+
+    //Two tiles of one level and colour: 16 tiles in 3 colours always hold one
+    static string[] Pair()
+    {
+        return tiles.SelectMany(first => tiles.Where(second => second != first && Tile(second).color == Tile(first).color && Tile(second).buttonlevel == Tile(first).buttonlevel)
+            .Select(second => new[] { first, second })).First();
+    }
+
+    static void Combine(string[] pair)
+    {
+        Player.Frame(pair[0], 0);
+        Player.Frame(pair[1], 0);
+    }
+
+    [Fact]
+    public void StartShowsAFreshBoard()
+    {
+        Player.LoadGame();
+
+        Color[] colors = { Color.red, Color.green, Color.blue };
+        foreach (string tile in tiles)
+        {
+            Assert.Equal("1", Text(tile + "Text"));
+            Assert.Contains(GameObject.Find(tile).GetComponent<Image>().color, colors);
+        }
+        Assert.Equal("30.00", Text("timetext"));
+        Assert.Equal("0", Text("pointstext"));
+        Assert.False(GameOver());
+        Assert.Matches(@"^High Score: \d+$", Text("highscoretext"));
+    }
+
+    [Fact]
+    public void CombiningAPairLevelsUpTheSecondTile()
+    {
+        Player.LoadGame();
+        string[] pair = Pair();
+
+        Player.Frame(pair[0], 0);
+        Assert.Equal(pair[0] + " selected", Text("selectiontext"));
+        Player.Frame(pair[1], 0);
+
+        Assert.Equal("Let's Go!", Text("selectiontext"));
+        Assert.Equal("2", Text(pair[1] + "Text"));
+        Assert.Equal("100", Text("pointstext"));
+        Assert.Equal("30.75", Text("timetext"));
+        Assert.Equal(1, Tile(pair[0]).buttonlevel);
+    }
+
+    //A refused pair scores nothing and ends the selection, so that the next click selects again
+    [Theory]
+    [InlineData("color")]
+    [InlineData("level")]
+    [InlineData("same tile")]
+    public void RefusedPairIsInvalid(string difference)
+    {
+        Player.LoadGame();
+        string second = difference == "same tile" ? "A1" : "B1";
+        Tile("B1").color = difference == "color" ? Tile("A1").color % 3 + 1 : Tile("A1").color;
+        Tile("B1").buttonlevel = difference == "level" ? 2 : 1;
+
+        Player.Frame("A1", 0);
+        Player.Frame(second, 0);
+
+        Assert.Equal("Invalid", Text("selectiontext"));
+        Assert.Equal("0", Text("pointstext"));
+        Player.Frame("C1", 0);
+        Assert.Equal("C1 selected", Text("selectiontext"));
+    }
+
+    [Fact]
+    public void LevelFourScoresABonusAndReplacesBothTiles()
+    {
+        Player.LoadGame();
+        Tile("A1").buttonlevel = 3;
+        Tile("B1").buttonlevel = 3;
+        Tile("B1").color = Tile("A1").color;
+
+        Combine(new[] { "A1", "B1" });
+
+        Assert.Equal("200", Text("pointstext"));
+        Assert.Equal(1, Tile("A1").buttonlevel);
+        Assert.Equal(1, Tile("B1").buttonlevel);
+    }
+
+    [Fact]
+    public void CountdownEndsInGameOver()
+    {
+        Player.LoadGame();
+
+        Player.Frame("", 1);
+        Assert.Equal("29.00", Text("timetext"));
+        Assert.False(GameOver());
+        Player.Frame("", 29.5f);
+        Assert.True(GameOver());
+
+        Player.Frame("A1", 0);
+        Assert.Equal("", Text("selectiontext"));
+    }
+
+    [Fact]
+    public void RestartGivesAFreshGame()
+    {
+        Player.LoadGame();
+        Combine(Pair());
+        Player.Frame("", 31);
+        Assert.True(GameOver());
+
+        Player.Frame("r", 0);
+
+        Assert.Equal("0", Text("pointstext"));
+        Assert.Equal("30.00", Text("timetext"));
+        Assert.False(GameOver());
+    }
+
+    [Fact]
+    public void HighScoreOutlivesARestartAndANewLaunch()
+    {
+        File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
+        Player.LoadGame();
+        Assert.Equal("High Score: 0", Text("highscoretext"));
+
+        Combine(Pair());
+        Assert.Equal("High Score: 100", Text("highscoretext"));
+        Player.Frame("R", 0);
+        Player.Frame("A1", 0);
+        Assert.Equal("0", Text("pointstext"));
+        Assert.Equal("High Score: 100", Text("highscoretext"));
+        Player.LoadGame();
+        Assert.Equal("High Score: 100", Text("highscoretext"));
+    }
+}
