@@ -2,23 +2,16 @@
 using System;
 using System.IO;
 using System.Linq;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Player;
 
 //The stand-in's scene is static: one test at a time
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public class CombinerTests
 {
-    static string[] tiles = { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4", "C1", "C2", "C3", "C4", "D1", "D2", "D3", "D4" };
-
-    static string Text(string name)
-    {
-        return GameObject.Find(name).GetComponent<TMP_Text>().text;
-    }
-
     static bool GameOver()
     {
         return GameObject.Find("gameovertext").GetComponent<Canvas>().enabled;

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 public static class Player
 {
-    static string[] tiles = { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4", "C1", "C2", "C3", "C4", "D1", "D2", "D3", "D4" };
+    public static string[] tiles = { "A1", "A2", "A3", "A4", "B1", "B2", "B3", "B4", "C1", "C2", "C3", "C4", "D1", "D2", "D3", "D4" };
 
     static void Main()
     {
@@ -73,7 +73,7 @@ public static class Player
         GameObject.Find("Combiner").GetComponent<Combiner>().SendMessage("Update");
     }
 
-    static string Text(string name)
+    public static string Text(string name)
     {
         return GameObject.Find(name).GetComponent<TMP_Text>().text;
     }
