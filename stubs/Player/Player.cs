@@ -61,7 +61,11 @@ public static class Player
     //One frame: the line's click, if its button is enabled, then Update
     public static void Frame(string line, float deltaTime)
     {
-        string name = line.Trim().ToUpper() == "R" ? "restartbutton" : line.Trim().ToUpper();
+        string name = line.Trim().ToUpper();
+        if (name == "R")
+        {
+            name = "restartbutton";
+        }
         GameObject clicked = GameObject.Find(name);
         Button button = clicked == null ? null : clicked.GetComponent<Button>();
         if (button != null && button.enabled)
