@@ -32,14 +32,14 @@ public class CombinerTests
 
     static void Combine(string[] pair)
     {
-        Player.Frame(pair[0], 0);
-        Player.Frame(pair[1], 0);
+        Frame(pair[0], 0);
+        Frame(pair[1], 0);
     }
 
     [Fact]
     public void StartShowsAFreshBoard()
     {
-        Player.LoadGame();
+        LoadGame();
 
         Color[] colors = { Color.red, Color.green, Color.blue };
         foreach (string tile in tiles)
@@ -56,12 +56,12 @@ public class CombinerTests
     [Fact]
     public void CombiningAPairLevelsUpTheSecondTile()
     {
-        Player.LoadGame();
+        LoadGame();
         string[] pair = Pair();
 
-        Player.Frame(pair[0], 0);
+        Frame(pair[0], 0);
         Assert.Equal(pair[0] + " selected", Text("selectiontext"));
-        Player.Frame(pair[1], 0);
+        Frame(pair[1], 0);
 
         Assert.Equal("Let's Go!", Text("selectiontext"));
         Assert.Equal("2", Text(pair[1] + "Text"));
@@ -77,24 +77,24 @@ public class CombinerTests
     [InlineData("same tile")]
     public void RefusedPairIsInvalid(string difference)
     {
-        Player.LoadGame();
+        LoadGame();
         string second = difference == "same tile" ? "A1" : "B1";
         Tile("B1").color = difference == "color" ? Tile("A1").color % 3 + 1 : Tile("A1").color;
         Tile("B1").buttonlevel = difference == "level" ? 2 : 1;
 
-        Player.Frame("A1", 0);
-        Player.Frame(second, 0);
+        Frame("A1", 0);
+        Frame(second, 0);
 
         Assert.Equal("Invalid", Text("selectiontext"));
         Assert.Equal("0", Text("pointstext"));
-        Player.Frame("C1", 0);
+        Frame("C1", 0);
         Assert.Equal("C1 selected", Text("selectiontext"));
     }
 
     [Fact]
     public void LevelFourScoresABonusAndReplacesBothTiles()
     {
-        Player.LoadGame();
+        LoadGame();
         Tile("A1").buttonlevel = 3;
         Tile("B1").buttonlevel = 3;
         Tile("B1").color = Tile("A1").color;
@@ -109,27 +109,27 @@ public class CombinerTests
     [Fact]
     public void CountdownEndsInGameOver()
     {
-        Player.LoadGame();
+        LoadGame();
 
-        Player.Frame("", 1);
+        Frame("", 1);
         Assert.Equal("29.00", Text("timetext"));
         Assert.False(GameOver());
-        Player.Frame("", 29.5f);
+        Frame("", 29.5f);
         Assert.True(GameOver());
 
-        Player.Frame("A1", 0);
+        Frame("A1", 0);
         Assert.Equal("", Text("selectiontext"));
     }
 
     [Fact]
     public void RestartGivesAFreshGame()
     {
-        Player.LoadGame();
+        LoadGame();
         Combine(Pair());
-        Player.Frame("", 31);
+        Frame("", 31);
         Assert.True(GameOver());
 
-        Player.Frame("r", 0);
+        Frame("r", 0);
 
         Assert.Equal("0", Text("pointstext"));
         Assert.Equal("30.00", Text("timetext"));
@@ -140,16 +140,16 @@ public class CombinerTests
     public void HighScoreOutlivesARestartAndANewLaunch()
     {
         File.Delete(Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt"));
-        Player.LoadGame();
+        LoadGame();
         Assert.Equal("High Score: 0", Text("highscoretext"));
 
         Combine(Pair());
         Assert.Equal("High Score: 100", Text("highscoretext"));
-        Player.Frame("R", 0);
-        Player.Frame("A1", 0);
+        Frame("R", 0);
+        Frame("A1", 0);
         Assert.Equal("0", Text("pointstext"));
         Assert.Equal("High Score: 100", Text("highscoretext"));
-        Player.LoadGame();
+        LoadGame();
         Assert.Equal("High Score: 100", Text("highscoretext"));
     }
 }
